@@ -1,0 +1,432 @@
+using TMPro;
+using UnityEngine;
+using UnityEngine.Advertisements;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+/// <summary>
+/// Trail picker. Scrollbar positions are spaced 0.025 apart, one per trail, with 32 trails (indices
+/// 0 to 31) and a last "Coming Soon" slot at 0.8.
+/// </summary>
+public class ScrollRectController : MonoBehaviour
+{
+    public Scrollbar rectScrollbar;
+    public Slider joystick;
+    public TMP_Text trailNameText;
+    public GameObject[] thumbnail;
+    public string playerPrefName;
+    public int defaultValue;
+    public Animator[] animators;
+    private float slideSpeed = 0.15f;
+    private float index;
+    private int i;
+    private void Start()
+    {
+        // Looks for the saved trail index among 0..31. If the stored value is outside that range
+        // the scrollbar keeps its scene value.
+        for(int j = 0; j < 32; j++)
+        {
+            if (PlayerPrefs.GetInt(playerPrefName, defaultValue) == j)
+            {
+                // The index is copied into a float first so the division below is not integer
+                // division. With ints, j * 25 / 1000 would be 0 for every j below 40.
+                float indexInt = j;
+                // Maps the index to its snap position. For example j = 3 gives 75 / 1000 = 0.075,
+                // the centre of the "Inferno" band.
+                rectScrollbar.value = (indexInt * 25) / 1000;
+            }
+        }
+    }
+    private void Update()
+    {
+        // With no finger on the screen the slider is reset to zero, so it only drives the scroll
+        // while it is being held.
+        if (Input.touchCount == 0)
+        {
+            joystick.value = 0;
+        }
+        if (joystick.value != 0)
+        {
+            // Scrolls at a rate scaled by frame time. A full slider value of 1 moves the scrollbar
+            // 0.15 per second, which is about six trails per second.
+            rectScrollbar.value += joystick.value * Time.deltaTime * slideSpeed;
+        }
+        // Snapping runs every frame, after any slider movement has been applied.
+        ScrollRectSnap();
+
+        // Any trail whose "TrailNumber" key is 1 gets the "AlreadyUnlocked" trigger on every frame
+        // while its animator is active. The index i here is the animator position, not the
+        // selected trail field.
+        for(int i = 0; i < animators.Length; i++)
+        {
+            if(animators[i].isActiveAndEnabled && PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+            {
+                animators[i].SetTrigger("AlreadyUnlocked");
+            }
+        }
+    }
+    /// <summary>
+    /// Pulls the scrollbar toward the centre of the band it is in, shows that trail's name and
+    /// stores the trail as the chosen one if it is unlocked. All of this happens only while the
+    /// screen is untouched.
+    /// </summary>
+    void ScrollRectSnap()
+    {
+        // While a finger is down, no snapping, naming or saving happens, but the thumbnail scaling
+        // below still runs using the last selected index.
+        if (Input.touchCount == 0)
+        {
+            // Each band is centred on index * 0.025 and reaches about 0.01 on either side. A value
+            // that falls between one band's upper bound and the next band's lower bound, such as
+            // 0.0145, matches no branch and is left unchanged that frame.
+            if (rectScrollbar.value >= 0 && rectScrollbar.value <= 0.014f)
+            {
+                // A Lerp factor of 0.1 closes 10% of the remaining gap each frame. This eases
+                // toward the centre rather than jumping, and the value never lands exactly on it.
+                rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0, 0.1f);
+                trailNameText.text = "Smoke";
+                i = 0;
+                // The choice is saved only when the trail's "TrailNumber" key is 1. Browsing over
+                // a locked trail leaves the saved selection as it was.
+                if(PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                {
+                    PlayerPrefs.SetInt(playerPrefName, i);
+                }
+                
+            }
+            else if (rectScrollbar.value >= 0.015f && rectScrollbar.value <= 0.039f)
+            {
+                rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.025f, 0.1f);
+                trailNameText.text = "Smog";
+                i = 1;
+                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                {
+                    PlayerPrefs.SetInt(playerPrefName, i);
+                }
+            }
+            else if (rectScrollbar.value >= 0.04f && rectScrollbar.value <= 0.064f)
+            {
+                rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.05f, 0.1f);
+                trailNameText.text = "Fire";
+                i = 2;
+                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                {
+                    PlayerPrefs.SetInt(playerPrefName, i);
+                }
+            }
+            else if (rectScrollbar.value >= 0.065f && rectScrollbar.value <= 0.089f)
+            {
+                rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.075f, 0.1f);
+                trailNameText.text = "Inferno";
+                i = 3;
+                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                {
+                    PlayerPrefs.SetInt(playerPrefName, i);
+                }
+            }
+            else if (rectScrollbar.value >= 0.09f && rectScrollbar.value <= 0.114f)
+            {
+                rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.1f, 0.1f);
+                trailNameText.text = "Orange";
+                i = 4;
+                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                {
+                    PlayerPrefs.SetInt(playerPrefName, i);
+                }
+            }
+            else if (rectScrollbar.value >= 0.115f && rectScrollbar.value <= 0.139f)
+            {
+                rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.125f, 0.1f);
+                trailNameText.text = "Pink";
+                i = 5;
+                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                {
+                    PlayerPrefs.SetInt(playerPrefName, i);
+                }
+            }
+            else if (rectScrollbar.value >= 0.14f && rectScrollbar.value <= 0.164f)
+            {
+                rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.15f, 0.1f);
+                trailNameText.text = "Brownie";
+                i = 6;
+                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                {
+                    PlayerPrefs.SetInt(playerPrefName, i);
+                }
+            }
+            else if (rectScrollbar.value >= 0.165f && rectScrollbar.value <= 0.189f)
+            {
+                rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.175f, 0.1f);
+                trailNameText.text = "Red";
+                i = 7;
+                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                {
+                    PlayerPrefs.SetInt(playerPrefName, i);
+                }
+            }
+            else if (rectScrollbar.value >= 0.19f && rectScrollbar.value <= 0.214f)
+            {
+                rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.2f, 0.1f);
+                trailNameText.text = "Sulphur";
+                i = 8;
+                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                {
+                    PlayerPrefs.SetInt(playerPrefName, i);
+                }
+            }
+            else if (rectScrollbar.value >= 0.215f && rectScrollbar.value <= 0.239f)
+            {
+                rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.225f, 0.1f);
+                trailNameText.text = "Forrest";
+                i = 9;
+                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                {
+                    PlayerPrefs.SetInt(playerPrefName, i);
+                }
+            }
+            else if (rectScrollbar.value >= 0.24f && rectScrollbar.value <= 0.264f)
+            {
+                rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.25f, 0.1f);
+                trailNameText.text = "Turquoise";
+                i = 10;
+                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                {
+                    PlayerPrefs.SetInt(playerPrefName, i);
+                }
+            }
+            else if (rectScrollbar.value >= 0.265f && rectScrollbar.value <= 0.289f)
+            {
+                rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.275f, 0.1f);
+                trailNameText.text = "Lush";
+                i = 11;
+                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                {
+                    PlayerPrefs.SetInt(playerPrefName, i);
+                }
+            }
+            else if (rectScrollbar.value >= 0.29f && rectScrollbar.value <= 0.314f)
+            {
+                rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.3f, 0.1f);
+                trailNameText.text = "Wiretap";
+                i = 12;
+                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                {
+                    PlayerPrefs.SetInt(playerPrefName, i);
+                }
+            }
+            else if (rectScrollbar.value >= 0.315f && rectScrollbar.value <= 0.339f)
+            {
+                rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.325f, 0.1f);
+                trailNameText.text = "Multi";
+                i = 13;
+                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                {
+                    PlayerPrefs.SetInt(playerPrefName, i);
+                }
+            }
+            else if (rectScrollbar.value >= 0.34f && rectScrollbar.value <= 0.364f)
+            {
+                rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.35f, 0.1f);
+                // The "\n" splits the name over two lines in the label.
+                trailNameText.text = "Digital \n Water";
+                i = 14;
+                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                {
+                    PlayerPrefs.SetInt(playerPrefName, i);
+                }
+            }
+            else if (rectScrollbar.value >= 0.365f && rectScrollbar.value <= 0.389f)
+            {
+                rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.375f, 0.1f);
+                trailNameText.text = "Neon";
+                i = 15;
+                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                {
+                    PlayerPrefs.SetInt(playerPrefName, i);
+                }
+            }
+            else if (rectScrollbar.value >= 0.39f && rectScrollbar.value <= 0.414f)
+            {
+                rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.4f, 0.1f);
+                trailNameText.text = "Rainbow";
+                i = 16;
+                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                {
+                    PlayerPrefs.SetInt(playerPrefName, i);
+                }
+            }
+            else if (rectScrollbar.value >= 0.415f && rectScrollbar.value <= 0.439f)
+            {
+                rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.425f, 0.1f);
+                trailNameText.text = "Lava";
+                i = 17;
+                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                {
+                    PlayerPrefs.SetInt(playerPrefName, i);
+                }
+            }
+            else if (rectScrollbar.value >= 0.44f && rectScrollbar.value <= 0.464f)
+            {
+                rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.45f, 0.1f);
+                trailNameText.text = "Orca";
+                i = 18;
+                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                {
+                    PlayerPrefs.SetInt(playerPrefName, i);
+                }
+            }
+            else if (rectScrollbar.value >= 0.465f && rectScrollbar.value <= 0.489f)
+            {
+                rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.475f, 0.1f);
+                trailNameText.text = "Jungle";
+                i = 19;
+                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                {
+                    PlayerPrefs.SetInt(playerPrefName, i);
+                }
+            }
+            else if (rectScrollbar.value >= 0.49f && rectScrollbar.value <= 0.514f)
+            {
+                rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.5f, 0.1f);
+                trailNameText.text = "Oxygen";
+                i = 20;
+                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                {
+                    PlayerPrefs.SetInt(playerPrefName, i);
+                }
+            }
+            else if (rectScrollbar.value >= 0.515f && rectScrollbar.value <= 0.539f)
+            {
+                rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.525f, 0.1f);
+                trailNameText.text = "Sublime \n Vivid";
+                i = 21;
+                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                {
+                    PlayerPrefs.SetInt(playerPrefName, i);
+                }
+            }
+            else if (rectScrollbar.value >= 0.54f && rectScrollbar.value <= 0.564f)
+            {
+                rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.55f, 0.1f);
+                trailNameText.text = "Glitch";
+                i = 22;
+                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                {
+                    PlayerPrefs.SetInt(playerPrefName, i);
+                }
+            }
+            else if (rectScrollbar.value >= 0.565f && rectScrollbar.value <= 0.589f)
+            {
+                rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.575f, 0.1f);
+                trailNameText.text = "Heart";
+                i = 23;
+                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                {
+                    PlayerPrefs.SetInt(playerPrefName, i);
+                }
+            }
+            else if (rectScrollbar.value >= 0.59f && rectScrollbar.value <= 0.614f)
+            {
+                rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.6f, 0.1f);
+                trailNameText.text = "Smileys";
+                i = 24;
+                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                {
+                    PlayerPrefs.SetInt(playerPrefName, i);
+                }
+            }
+            else if (rectScrollbar.value >= 0.615f && rectScrollbar.value <= 0.639f)
+            {
+                rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.625f, 0.1f);
+                trailNameText.text = "Thumbs \n Up";
+                i = 25;
+                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                {
+                    PlayerPrefs.SetInt(playerPrefName, i);
+                }
+            }
+            else if (rectScrollbar.value >= 0.64f && rectScrollbar.value <= 0.664f)
+            {
+                rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.65f, 0.1f);
+                trailNameText.text = "Stellar";
+                i = 26;
+                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                {
+                    PlayerPrefs.SetInt(playerPrefName, i);
+                }
+            }
+            else if (rectScrollbar.value >= 0.665f && rectScrollbar.value <= 0.689f)
+            {
+                rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.675f, 0.1f);
+                trailNameText.text = "Lady Bird";
+                i = 27;
+                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                {
+                    PlayerPrefs.SetInt(playerPrefName, i);
+                }
+            }
+            else if (rectScrollbar.value >= 0.69f && rectScrollbar.value <= 0.714f)
+            {
+                rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.7f, 0.1f);
+                trailNameText.text = "Helix";
+                i = 28;
+                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                {
+                    PlayerPrefs.SetInt(playerPrefName, i);
+                }
+            }
+            else if (rectScrollbar.value >= 0.715f && rectScrollbar.value <= 0.739f)
+            {
+                rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.725f, 0.1f);
+                trailNameText.text = "Hidden \n Leaf";
+                i = 29;
+                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                {
+                    PlayerPrefs.SetInt(playerPrefName, i);
+                }
+            }
+
+            else if (rectScrollbar.value >= 0.74f && rectScrollbar.value <= 0.764f)
+            {
+                rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.75f, 0.1f);
+                trailNameText.text = "Confetti";
+                i = 30;
+                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                {
+                    PlayerPrefs.SetInt(playerPrefName, i);
+                }
+            }
+            else if (rectScrollbar.value >= 0.765f && rectScrollbar.value <= 0.789f)
+            {
+                rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.775f, 0.1f);
+                trailNameText.text = "Thunder \n Bolt";
+                i = 31;
+                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                {
+                    PlayerPrefs.SetInt(playerPrefName, i);
+                }
+            }
+            else if (rectScrollbar.value >= 0.79f)
+            {
+                rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.8f, 0.1f);
+                trailNameText.text = "Coming \n Soon";
+            }
+
+        }
+        // All thumbnails except the selected one ease toward 0.8 scale, and the selected one eases
+        // toward full size. The thumbnail array needs at least 32 entries.
+        for(int j = 0; j < i ; j++)
+        {
+            // Thumbnails before the selected index shrink.
+            thumbnail[j].transform.localScale = Vector3.Lerp(thumbnail[j].transform.localScale, new Vector3(0.8f, 0.8f, 0.8f), 0.1f);
+        }
+        // The selected thumbnail grows back toward a scale of 1.
+        thumbnail[i].transform.localScale = Vector3.Lerp(thumbnail[i].transform.localScale, new Vector3(1, 1, 1), 0.1f);
+        // Thumbnails after the selected index up to 31 shrink. Any array entries beyond index 31
+        // are never scaled.
+        for (int j = i + 1; j < 32; j++)
+        {
+            thumbnail[j].transform.localScale = Vector3.Lerp(thumbnail[j].transform.localScale, new Vector3(0.8f, 0.8f, 0.8f), 0.1f);
+        }
+    }
+}
