@@ -316,6 +316,7 @@ public class GameController : MonoBehaviour
         gameSpeedCounter = Mathf.Lerp(gameSpeedCounter, 0, 0.4f * Time.deltaTime);
         gameSpeedText.text = gameSpeedCounter.ToString("0");
         radialSpeedometer.fillAmount = Mathf.Lerp(radialSpeedometer.fillAmount, 0, Time.deltaTime * 0.4f);
+        slider.value = Mathf.Lerp(slider.value, 0, Time.deltaTime * 0.4f);
 
         ObjectPooler.spawnRate = Mathf.Lerp(ObjectPooler.spawnRate, 1.9f, 0.4f* Time.deltaTime);
     }
