@@ -9,6 +9,8 @@ public class CharacterSelScroll : MonoBehaviour
     public TMP_Text charNameText;
     public Animator[] animators;
     public GameObject[] thumbnail;
+    // The last snapped character, kept while a finger drags so its thumbnail stays the grown one.
+    int num;
 
     void Start()
     {
@@ -65,7 +67,6 @@ public class CharacterSelScroll : MonoBehaviour
     /// </summary>
     void SnapElements()
     {
-        int num = 0;
         if (Input.touchCount == 0)
         {
             if (scrollbar.value >= 0.0f && scrollbar.value < 0.05)

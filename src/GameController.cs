@@ -180,6 +180,8 @@ public class GameController : MonoBehaviour
                 firstParticleSystem.Play();
                 scoreMultiplier = 1;
                 scoreMultiplierIndicatorText.sprite = plus1Sprite;
+                x2ScoreMultText.SetActive(false);
+                x3ScoreMultText.SetActive(false);
             }
 
             // The two trails may be the same instance; stopping it here would stop the one just

@@ -76,10 +76,9 @@ public class ScrollRectController : MonoBehaviour
         // below still runs using the last selected index.
         if (Input.touchCount == 0)
         {
-            // Each band is centred on index * 0.025 and reaches about 0.01 on either side. A value
-            // that falls between one band's upper bound and the next band's lower bound, such as
-            // 0.0145, matches no branch and is left unchanged that frame.
-            if (rectScrollbar.value >= 0 && rectScrollbar.value <= 0.014f)
+            // Each band is centred on index * 0.025 and ends where the next band begins, so every
+            // value, such as 0.0145, falls in one band.
+            if (rectScrollbar.value >= 0 && rectScrollbar.value < 0.015f)
             {
                 // A Lerp factor of 0.1 closes 10% of the remaining gap each frame. This eases
                 // toward the centre rather than jumping, and the value never lands exactly on it.
@@ -94,7 +93,7 @@ public class ScrollRectController : MonoBehaviour
                 }
                 
             }
-            else if (rectScrollbar.value >= 0.015f && rectScrollbar.value <= 0.039f)
+            else if (rectScrollbar.value >= 0.015f && rectScrollbar.value < 0.04f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.025f, 0.1f);
                 trailNameText.text = "Smog";
@@ -104,7 +103,7 @@ public class ScrollRectController : MonoBehaviour
                     PlayerPrefs.SetInt(playerPrefName, i);
                 }
             }
-            else if (rectScrollbar.value >= 0.04f && rectScrollbar.value <= 0.064f)
+            else if (rectScrollbar.value >= 0.04f && rectScrollbar.value < 0.065f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.05f, 0.1f);
                 trailNameText.text = "Fire";
@@ -114,7 +113,7 @@ public class ScrollRectController : MonoBehaviour
                     PlayerPrefs.SetInt(playerPrefName, i);
                 }
             }
-            else if (rectScrollbar.value >= 0.065f && rectScrollbar.value <= 0.089f)
+            else if (rectScrollbar.value >= 0.065f && rectScrollbar.value < 0.09f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.075f, 0.1f);
                 trailNameText.text = "Inferno";
@@ -124,7 +123,7 @@ public class ScrollRectController : MonoBehaviour
                     PlayerPrefs.SetInt(playerPrefName, i);
                 }
             }
-            else if (rectScrollbar.value >= 0.09f && rectScrollbar.value <= 0.114f)
+            else if (rectScrollbar.value >= 0.09f && rectScrollbar.value < 0.115f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.1f, 0.1f);
                 trailNameText.text = "Orange";
@@ -134,7 +133,7 @@ public class ScrollRectController : MonoBehaviour
                     PlayerPrefs.SetInt(playerPrefName, i);
                 }
             }
-            else if (rectScrollbar.value >= 0.115f && rectScrollbar.value <= 0.139f)
+            else if (rectScrollbar.value >= 0.115f && rectScrollbar.value < 0.14f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.125f, 0.1f);
                 trailNameText.text = "Pink";
@@ -144,7 +143,7 @@ public class ScrollRectController : MonoBehaviour
                     PlayerPrefs.SetInt(playerPrefName, i);
                 }
             }
-            else if (rectScrollbar.value >= 0.14f && rectScrollbar.value <= 0.164f)
+            else if (rectScrollbar.value >= 0.14f && rectScrollbar.value < 0.165f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.15f, 0.1f);
                 trailNameText.text = "Brownie";
@@ -154,7 +153,7 @@ public class ScrollRectController : MonoBehaviour
                     PlayerPrefs.SetInt(playerPrefName, i);
                 }
             }
-            else if (rectScrollbar.value >= 0.165f && rectScrollbar.value <= 0.189f)
+            else if (rectScrollbar.value >= 0.165f && rectScrollbar.value < 0.19f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.175f, 0.1f);
                 trailNameText.text = "Red";
@@ -164,7 +163,7 @@ public class ScrollRectController : MonoBehaviour
                     PlayerPrefs.SetInt(playerPrefName, i);
                 }
             }
-            else if (rectScrollbar.value >= 0.19f && rectScrollbar.value <= 0.214f)
+            else if (rectScrollbar.value >= 0.19f && rectScrollbar.value < 0.215f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.2f, 0.1f);
                 trailNameText.text = "Sulphur";
@@ -174,7 +173,7 @@ public class ScrollRectController : MonoBehaviour
                     PlayerPrefs.SetInt(playerPrefName, i);
                 }
             }
-            else if (rectScrollbar.value >= 0.215f && rectScrollbar.value <= 0.239f)
+            else if (rectScrollbar.value >= 0.215f && rectScrollbar.value < 0.24f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.225f, 0.1f);
                 trailNameText.text = "Forrest";
@@ -184,7 +183,7 @@ public class ScrollRectController : MonoBehaviour
                     PlayerPrefs.SetInt(playerPrefName, i);
                 }
             }
-            else if (rectScrollbar.value >= 0.24f && rectScrollbar.value <= 0.264f)
+            else if (rectScrollbar.value >= 0.24f && rectScrollbar.value < 0.265f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.25f, 0.1f);
                 trailNameText.text = "Turquoise";
@@ -194,7 +193,7 @@ public class ScrollRectController : MonoBehaviour
                     PlayerPrefs.SetInt(playerPrefName, i);
                 }
             }
-            else if (rectScrollbar.value >= 0.265f && rectScrollbar.value <= 0.289f)
+            else if (rectScrollbar.value >= 0.265f && rectScrollbar.value < 0.29f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.275f, 0.1f);
                 trailNameText.text = "Lush";
@@ -204,7 +203,7 @@ public class ScrollRectController : MonoBehaviour
                     PlayerPrefs.SetInt(playerPrefName, i);
                 }
             }
-            else if (rectScrollbar.value >= 0.29f && rectScrollbar.value <= 0.314f)
+            else if (rectScrollbar.value >= 0.29f && rectScrollbar.value < 0.315f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.3f, 0.1f);
                 trailNameText.text = "Wiretap";
@@ -214,7 +213,7 @@ public class ScrollRectController : MonoBehaviour
                     PlayerPrefs.SetInt(playerPrefName, i);
                 }
             }
-            else if (rectScrollbar.value >= 0.315f && rectScrollbar.value <= 0.339f)
+            else if (rectScrollbar.value >= 0.315f && rectScrollbar.value < 0.34f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.325f, 0.1f);
                 trailNameText.text = "Multi";
@@ -224,7 +223,7 @@ public class ScrollRectController : MonoBehaviour
                     PlayerPrefs.SetInt(playerPrefName, i);
                 }
             }
-            else if (rectScrollbar.value >= 0.34f && rectScrollbar.value <= 0.364f)
+            else if (rectScrollbar.value >= 0.34f && rectScrollbar.value < 0.365f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.35f, 0.1f);
                 // The "\n" splits the name over two lines in the label.
@@ -235,7 +234,7 @@ public class ScrollRectController : MonoBehaviour
                     PlayerPrefs.SetInt(playerPrefName, i);
                 }
             }
-            else if (rectScrollbar.value >= 0.365f && rectScrollbar.value <= 0.389f)
+            else if (rectScrollbar.value >= 0.365f && rectScrollbar.value < 0.39f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.375f, 0.1f);
                 trailNameText.text = "Neon";
@@ -245,7 +244,7 @@ public class ScrollRectController : MonoBehaviour
                     PlayerPrefs.SetInt(playerPrefName, i);
                 }
             }
-            else if (rectScrollbar.value >= 0.39f && rectScrollbar.value <= 0.414f)
+            else if (rectScrollbar.value >= 0.39f && rectScrollbar.value < 0.415f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.4f, 0.1f);
                 trailNameText.text = "Rainbow";
@@ -255,7 +254,7 @@ public class ScrollRectController : MonoBehaviour
                     PlayerPrefs.SetInt(playerPrefName, i);
                 }
             }
-            else if (rectScrollbar.value >= 0.415f && rectScrollbar.value <= 0.439f)
+            else if (rectScrollbar.value >= 0.415f && rectScrollbar.value < 0.44f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.425f, 0.1f);
                 trailNameText.text = "Lava";
@@ -265,7 +264,7 @@ public class ScrollRectController : MonoBehaviour
                     PlayerPrefs.SetInt(playerPrefName, i);
                 }
             }
-            else if (rectScrollbar.value >= 0.44f && rectScrollbar.value <= 0.464f)
+            else if (rectScrollbar.value >= 0.44f && rectScrollbar.value < 0.465f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.45f, 0.1f);
                 trailNameText.text = "Orca";
@@ -275,7 +274,7 @@ public class ScrollRectController : MonoBehaviour
                     PlayerPrefs.SetInt(playerPrefName, i);
                 }
             }
-            else if (rectScrollbar.value >= 0.465f && rectScrollbar.value <= 0.489f)
+            else if (rectScrollbar.value >= 0.465f && rectScrollbar.value < 0.49f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.475f, 0.1f);
                 trailNameText.text = "Jungle";
@@ -285,7 +284,7 @@ public class ScrollRectController : MonoBehaviour
                     PlayerPrefs.SetInt(playerPrefName, i);
                 }
             }
-            else if (rectScrollbar.value >= 0.49f && rectScrollbar.value <= 0.514f)
+            else if (rectScrollbar.value >= 0.49f && rectScrollbar.value < 0.515f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.5f, 0.1f);
                 trailNameText.text = "Oxygen";
@@ -295,7 +294,7 @@ public class ScrollRectController : MonoBehaviour
                     PlayerPrefs.SetInt(playerPrefName, i);
                 }
             }
-            else if (rectScrollbar.value >= 0.515f && rectScrollbar.value <= 0.539f)
+            else if (rectScrollbar.value >= 0.515f && rectScrollbar.value < 0.54f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.525f, 0.1f);
                 trailNameText.text = "Sublime \n Vivid";
@@ -305,7 +304,7 @@ public class ScrollRectController : MonoBehaviour
                     PlayerPrefs.SetInt(playerPrefName, i);
                 }
             }
-            else if (rectScrollbar.value >= 0.54f && rectScrollbar.value <= 0.564f)
+            else if (rectScrollbar.value >= 0.54f && rectScrollbar.value < 0.565f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.55f, 0.1f);
                 trailNameText.text = "Glitch";
@@ -315,7 +314,7 @@ public class ScrollRectController : MonoBehaviour
                     PlayerPrefs.SetInt(playerPrefName, i);
                 }
             }
-            else if (rectScrollbar.value >= 0.565f && rectScrollbar.value <= 0.589f)
+            else if (rectScrollbar.value >= 0.565f && rectScrollbar.value < 0.59f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.575f, 0.1f);
                 trailNameText.text = "Heart";
@@ -325,7 +324,7 @@ public class ScrollRectController : MonoBehaviour
                     PlayerPrefs.SetInt(playerPrefName, i);
                 }
             }
-            else if (rectScrollbar.value >= 0.59f && rectScrollbar.value <= 0.614f)
+            else if (rectScrollbar.value >= 0.59f && rectScrollbar.value < 0.615f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.6f, 0.1f);
                 trailNameText.text = "Smileys";
@@ -335,7 +334,7 @@ public class ScrollRectController : MonoBehaviour
                     PlayerPrefs.SetInt(playerPrefName, i);
                 }
             }
-            else if (rectScrollbar.value >= 0.615f && rectScrollbar.value <= 0.639f)
+            else if (rectScrollbar.value >= 0.615f && rectScrollbar.value < 0.64f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.625f, 0.1f);
                 trailNameText.text = "Thumbs \n Up";
@@ -345,7 +344,7 @@ public class ScrollRectController : MonoBehaviour
                     PlayerPrefs.SetInt(playerPrefName, i);
                 }
             }
-            else if (rectScrollbar.value >= 0.64f && rectScrollbar.value <= 0.664f)
+            else if (rectScrollbar.value >= 0.64f && rectScrollbar.value < 0.665f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.65f, 0.1f);
                 trailNameText.text = "Stellar";
@@ -355,7 +354,7 @@ public class ScrollRectController : MonoBehaviour
                     PlayerPrefs.SetInt(playerPrefName, i);
                 }
             }
-            else if (rectScrollbar.value >= 0.665f && rectScrollbar.value <= 0.689f)
+            else if (rectScrollbar.value >= 0.665f && rectScrollbar.value < 0.69f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.675f, 0.1f);
                 trailNameText.text = "Lady Bird";
@@ -365,7 +364,7 @@ public class ScrollRectController : MonoBehaviour
                     PlayerPrefs.SetInt(playerPrefName, i);
                 }
             }
-            else if (rectScrollbar.value >= 0.69f && rectScrollbar.value <= 0.714f)
+            else if (rectScrollbar.value >= 0.69f && rectScrollbar.value < 0.715f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.7f, 0.1f);
                 trailNameText.text = "Helix";
@@ -375,7 +374,7 @@ public class ScrollRectController : MonoBehaviour
                     PlayerPrefs.SetInt(playerPrefName, i);
                 }
             }
-            else if (rectScrollbar.value >= 0.715f && rectScrollbar.value <= 0.739f)
+            else if (rectScrollbar.value >= 0.715f && rectScrollbar.value < 0.74f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.725f, 0.1f);
                 trailNameText.text = "Hidden \n Leaf";
@@ -386,7 +385,7 @@ public class ScrollRectController : MonoBehaviour
                 }
             }
 
-            else if (rectScrollbar.value >= 0.74f && rectScrollbar.value <= 0.764f)
+            else if (rectScrollbar.value >= 0.74f && rectScrollbar.value < 0.765f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.75f, 0.1f);
                 trailNameText.text = "Confetti";
@@ -396,7 +395,7 @@ public class ScrollRectController : MonoBehaviour
                     PlayerPrefs.SetInt(playerPrefName, i);
                 }
             }
-            else if (rectScrollbar.value >= 0.765f && rectScrollbar.value <= 0.789f)
+            else if (rectScrollbar.value >= 0.765f && rectScrollbar.value < 0.79f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.775f, 0.1f);
                 trailNameText.text = "Thunder \n Bolt";

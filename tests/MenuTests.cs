@@ -137,6 +137,10 @@ public class MenuTests : Play
         Assert.Equal(0, PlayerPrefs.GetInt("FirstTrailSelected"));
         Assert.Equal(2, PlayerPrefs.GetInt("ThirdTrailSelected"));
         Assert.True(Find<Animator>("ThirdTrailSelected.animators[3]").GetBool("AlreadyUnlocked"));
+
+        // Released between two bands' bounds (0.0396), it still snaps to the nearer one.
+        Assert.Contains("FirstTrailSelected.trailNameText=Smog", Act("drag FirstTrailSelected 0.99 16", "frames 30"));
+        Assert.Equal(1, PlayerPrefs.GetInt("FirstTrailSelected"));
     }
 
     [Fact]
