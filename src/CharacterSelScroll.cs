@@ -23,9 +23,9 @@ public class CharacterSelScroll : MonoBehaviour
         {
             if (PlayerPrefs.GetInt("CharacterSelected", 0) == i)
             {
-                // Copying to float avoids integer division; i / 10 would give 0 for every slot.
-                float zz = i;
-                scrollbar.value = zz / 10;
+                // Dividing by the float 10f avoids integer division; i / 10 would give 0 for every
+                // slot.
+                scrollbar.value = i / 10f;
             }
         }
     }

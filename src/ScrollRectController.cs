@@ -28,12 +28,10 @@ public class ScrollRectController : MonoBehaviour
         {
             if (PlayerPrefs.GetInt(playerPrefName, defaultValue) == j)
             {
-                // The index is copied into a float first so the division below is not integer
-                // division. With ints, j * 25 / 1000 would be 0 for every j below 40.
-                float indexInt = j;
                 // Maps the index to its snap position. For example j = 3 gives 75 / 1000 = 0.075,
-                // the centre of the "Inferno" band.
-                rectScrollbar.value = (indexInt * 25) / 1000;
+                // the centre of the "Inferno" band. Dividing by the float 1000f avoids integer
+                // division, which would give 0 for every j below 40.
+                rectScrollbar.value = j * 25 / 1000f;
             }
         }
     }
