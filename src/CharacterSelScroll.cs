@@ -10,7 +10,7 @@ public class CharacterSelScroll : MonoBehaviour
     public Animator[] animators;
     public GameObject[] thumbnail;
     // The last snapped character, kept while a finger drags so its thumbnail stays the grown one.
-    int num;
+    int selectedCharacter;
 
     void Start()
     {
@@ -72,115 +72,115 @@ public class CharacterSelScroll : MonoBehaviour
             if (scrollbar.value >= 0.0f && scrollbar.value < 0.05)
             {
                 scrollbar.value = Mathf.Lerp(scrollbar.value, 0.0f, 0.1f);
-                num = 0;
+                selectedCharacter = 0;
                 charNameText.text = "Tile";
-                if (PlayerPrefs.GetInt("CharacterUnlocked" + num) == 1)
+                if (PlayerPrefs.GetInt("CharacterUnlocked" + selectedCharacter) == 1)
                 {
-                    PlayerPrefs.SetInt("CharacterSelected", num);
+                    PlayerPrefs.SetInt("CharacterSelected", selectedCharacter);
                 }
             }
             else if (scrollbar.value >= 0.05 && scrollbar.value < 0.15)
             {
                 // Lerp by 0.1 closes a tenth of the gap each frame, so 0.14 becomes 0.136.
                 scrollbar.value = Mathf.Lerp(scrollbar.value, 0.1f, 0.1f);
-                num = 1;
+                selectedCharacter = 1;
                 charNameText.text = "Hexa";
-                if (PlayerPrefs.GetInt("CharacterUnlocked" + num) == 1)
+                if (PlayerPrefs.GetInt("CharacterUnlocked" + selectedCharacter) == 1)
                 {
-                    PlayerPrefs.SetInt("CharacterSelected", num);
+                    PlayerPrefs.SetInt("CharacterSelected", selectedCharacter);
                 }
             }
             else if (scrollbar.value >= 0.15 && scrollbar.value < 0.25)
             {
                 scrollbar.value = Mathf.Lerp(scrollbar.value, 0.2f, 0.1f);
-                num = 2;
+                selectedCharacter = 2;
                 charNameText.text = "Traveller";
-                if (PlayerPrefs.GetInt("CharacterUnlocked" + num) == 1)
+                if (PlayerPrefs.GetInt("CharacterUnlocked" + selectedCharacter) == 1)
                 {
-                    PlayerPrefs.SetInt("CharacterSelected", num);
+                    PlayerPrefs.SetInt("CharacterSelected", selectedCharacter);
                 }
             }
             else if (scrollbar.value >= 0.25 && scrollbar.value < 0.35)
             {
                 scrollbar.value = Mathf.Lerp(scrollbar.value, 0.3f, 0.1f);
-                num = 3;
+                selectedCharacter = 3;
                 charNameText.text = "Spaceship";
-                if (PlayerPrefs.GetInt("CharacterUnlocked" + num) == 1)
+                if (PlayerPrefs.GetInt("CharacterUnlocked" + selectedCharacter) == 1)
                 {
-                    PlayerPrefs.SetInt("CharacterSelected", num);
+                    PlayerPrefs.SetInt("CharacterSelected", selectedCharacter);
                 }
             }
             else if (scrollbar.value >= 0.35 && scrollbar.value < 0.45)
             {
                 scrollbar.value = Mathf.Lerp(scrollbar.value, 0.4f, 0.1f);
-                num = 4;
+                selectedCharacter = 4;
                 charNameText.text = "Owl";
-                if (PlayerPrefs.GetInt("CharacterUnlocked" + num) == 1)
+                if (PlayerPrefs.GetInt("CharacterUnlocked" + selectedCharacter) == 1)
                 {
-                    PlayerPrefs.SetInt("CharacterSelected", num);
+                    PlayerPrefs.SetInt("CharacterSelected", selectedCharacter);
                 }
             }
             else if (scrollbar.value >= 0.45 && scrollbar.value < 0.55)
             {
                 scrollbar.value = Mathf.Lerp(scrollbar.value, 0.5f, 0.1f);
-                num = 5;
+                selectedCharacter = 5;
                 charNameText.text = "Panda";
-                if (PlayerPrefs.GetInt("CharacterUnlocked" + num) == 1)
+                if (PlayerPrefs.GetInt("CharacterUnlocked" + selectedCharacter) == 1)
                 {
-                    PlayerPrefs.SetInt("CharacterSelected", num);
+                    PlayerPrefs.SetInt("CharacterSelected", selectedCharacter);
                 }
             }
             else if (scrollbar.value >= 0.55 && scrollbar.value < 0.65)
             {
                 scrollbar.value = Mathf.Lerp(scrollbar.value, 0.6f, 0.1f);
-                num = 6;
+                selectedCharacter = 6;
                 charNameText.text = "Disc";
-                if (PlayerPrefs.GetInt("CharacterUnlocked" + num) == 1)
+                if (PlayerPrefs.GetInt("CharacterUnlocked" + selectedCharacter) == 1)
                 {
-                    PlayerPrefs.SetInt("CharacterSelected", num);
+                    PlayerPrefs.SetInt("CharacterSelected", selectedCharacter);
                 }
             }
             else if (scrollbar.value >= 0.65 && scrollbar.value < 0.75)
             {
                 scrollbar.value = Mathf.Lerp(scrollbar.value, 0.7f, 0.1f);
-                num = 7;
+                selectedCharacter = 7;
                 charNameText.text = "Leafy";
-                if (PlayerPrefs.GetInt("CharacterUnlocked" + num) == 1)
+                if (PlayerPrefs.GetInt("CharacterUnlocked" + selectedCharacter) == 1)
                 {
-                    PlayerPrefs.SetInt("CharacterSelected", num);
+                    PlayerPrefs.SetInt("CharacterSelected", selectedCharacter);
                 }
             }
             else if (scrollbar.value >= 0.75 && scrollbar.value < 0.85)
             {
                 scrollbar.value = Mathf.Lerp(scrollbar.value, 0.8f, 0.1f);
-                num = 8;
+                selectedCharacter = 8;
                 charNameText.text = "Ninja";
-                if (PlayerPrefs.GetInt("CharacterUnlocked" + num) == 1)
+                if (PlayerPrefs.GetInt("CharacterUnlocked" + selectedCharacter) == 1)
                 {
-                    PlayerPrefs.SetInt("CharacterSelected", num);
+                    PlayerPrefs.SetInt("CharacterSelected", selectedCharacter);
                 }
             }
             else if (scrollbar.value >= 0.85 && scrollbar.value <= 1.0f)
             {
                 // This band includes 1.0, so the scrollbar maximum still maps to character 9.
                 scrollbar.value = Mathf.Lerp(scrollbar.value, 0.9f, 0.1f);
-                num = 9;
+                selectedCharacter = 9;
                 charNameText.text = "Glove";
-                if (PlayerPrefs.GetInt("CharacterUnlocked" + num) == 1)
+                if (PlayerPrefs.GetInt("CharacterUnlocked" + selectedCharacter) == 1)
                 {
-                    PlayerPrefs.SetInt("CharacterSelected", num);
+                    PlayerPrefs.SetInt("CharacterSelected", selectedCharacter);
                 }
             }
         }
 
         // Thumbnail must hold ten entries. The centred one grows toward 1.3 and the rest shrink
         // toward 0.6, each by a tenth of the gap per frame.
-        for (int i = 0; i < num; i++)
+        for (int i = 0; i < selectedCharacter; i++)
         {
             thumbnail[i].transform.localScale = Vector3.Lerp(thumbnail[i].transform.localScale, new Vector3(0.6f, 0.6f, 0.6f), 0.1f);
         }
-        thumbnail[num].transform.localScale = Vector3.Lerp(thumbnail[num].transform.localScale, new Vector3(1.3f, 1.3f, 1.3f), 0.1f);
-        for (int i = num + 1; i < 10; i++)
+        thumbnail[selectedCharacter].transform.localScale = Vector3.Lerp(thumbnail[selectedCharacter].transform.localScale, new Vector3(1.3f, 1.3f, 1.3f), 0.1f);
+        for (int i = selectedCharacter + 1; i < 10; i++)
         {
             thumbnail[i].transform.localScale = Vector3.Lerp(thumbnail[i].transform.localScale, new Vector3(0.6f, 0.6f, 0.6f), 0.1f);
         }

@@ -19,7 +19,7 @@ public class ScrollRectController : MonoBehaviour
     public Animator[] animators;
     private float slideSpeed = 0.15f;
     private float index;
-    private int i;
+    private int selectedTrail;
     private void Start()
     {
         // Looks for the saved trail index among 0..31. If the stored value is outside that range
@@ -53,8 +53,7 @@ public class ScrollRectController : MonoBehaviour
         ScrollRectSnap();
 
         // Any trail whose "TrailNumber" key is 1 gets the "AlreadyUnlocked" trigger on every frame
-        // while its animator is active. The index i here is the animator position, not the
-        // selected trail field.
+        // while its animator is active.
         for(int i = 0; i < animators.Length; i++)
         {
             if(animators[i].isActiveAndEnabled && PlayerPrefs.GetInt("TrailNumber" + i) == 1)
@@ -82,12 +81,12 @@ public class ScrollRectController : MonoBehaviour
                 // toward the centre rather than jumping, and the value never lands exactly on it.
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0, 0.1f);
                 trailNameText.text = "Smoke";
-                i = 0;
+                selectedTrail = 0;
                 // The choice is saved only when the trail's "TrailNumber" key is 1. Browsing over
                 // a locked trail leaves the saved selection as it was.
-                if(PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                if(PlayerPrefs.GetInt("TrailNumber" + selectedTrail) == 1)
                 {
-                    PlayerPrefs.SetInt(playerPrefName, i);
+                    PlayerPrefs.SetInt(playerPrefName, selectedTrail);
                 }
                 
             }
@@ -95,130 +94,130 @@ public class ScrollRectController : MonoBehaviour
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.025f, 0.1f);
                 trailNameText.text = "Smog";
-                i = 1;
-                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                selectedTrail = 1;
+                if (PlayerPrefs.GetInt("TrailNumber" + selectedTrail) == 1)
                 {
-                    PlayerPrefs.SetInt(playerPrefName, i);
+                    PlayerPrefs.SetInt(playerPrefName, selectedTrail);
                 }
             }
             else if (rectScrollbar.value >= 0.04f && rectScrollbar.value < 0.065f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.05f, 0.1f);
                 trailNameText.text = "Fire";
-                i = 2;
-                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                selectedTrail = 2;
+                if (PlayerPrefs.GetInt("TrailNumber" + selectedTrail) == 1)
                 {
-                    PlayerPrefs.SetInt(playerPrefName, i);
+                    PlayerPrefs.SetInt(playerPrefName, selectedTrail);
                 }
             }
             else if (rectScrollbar.value >= 0.065f && rectScrollbar.value < 0.09f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.075f, 0.1f);
                 trailNameText.text = "Inferno";
-                i = 3;
-                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                selectedTrail = 3;
+                if (PlayerPrefs.GetInt("TrailNumber" + selectedTrail) == 1)
                 {
-                    PlayerPrefs.SetInt(playerPrefName, i);
+                    PlayerPrefs.SetInt(playerPrefName, selectedTrail);
                 }
             }
             else if (rectScrollbar.value >= 0.09f && rectScrollbar.value < 0.115f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.1f, 0.1f);
                 trailNameText.text = "Orange";
-                i = 4;
-                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                selectedTrail = 4;
+                if (PlayerPrefs.GetInt("TrailNumber" + selectedTrail) == 1)
                 {
-                    PlayerPrefs.SetInt(playerPrefName, i);
+                    PlayerPrefs.SetInt(playerPrefName, selectedTrail);
                 }
             }
             else if (rectScrollbar.value >= 0.115f && rectScrollbar.value < 0.14f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.125f, 0.1f);
                 trailNameText.text = "Pink";
-                i = 5;
-                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                selectedTrail = 5;
+                if (PlayerPrefs.GetInt("TrailNumber" + selectedTrail) == 1)
                 {
-                    PlayerPrefs.SetInt(playerPrefName, i);
+                    PlayerPrefs.SetInt(playerPrefName, selectedTrail);
                 }
             }
             else if (rectScrollbar.value >= 0.14f && rectScrollbar.value < 0.165f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.15f, 0.1f);
                 trailNameText.text = "Brownie";
-                i = 6;
-                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                selectedTrail = 6;
+                if (PlayerPrefs.GetInt("TrailNumber" + selectedTrail) == 1)
                 {
-                    PlayerPrefs.SetInt(playerPrefName, i);
+                    PlayerPrefs.SetInt(playerPrefName, selectedTrail);
                 }
             }
             else if (rectScrollbar.value >= 0.165f && rectScrollbar.value < 0.19f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.175f, 0.1f);
                 trailNameText.text = "Red";
-                i = 7;
-                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                selectedTrail = 7;
+                if (PlayerPrefs.GetInt("TrailNumber" + selectedTrail) == 1)
                 {
-                    PlayerPrefs.SetInt(playerPrefName, i);
+                    PlayerPrefs.SetInt(playerPrefName, selectedTrail);
                 }
             }
             else if (rectScrollbar.value >= 0.19f && rectScrollbar.value < 0.215f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.2f, 0.1f);
                 trailNameText.text = "Sulphur";
-                i = 8;
-                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                selectedTrail = 8;
+                if (PlayerPrefs.GetInt("TrailNumber" + selectedTrail) == 1)
                 {
-                    PlayerPrefs.SetInt(playerPrefName, i);
+                    PlayerPrefs.SetInt(playerPrefName, selectedTrail);
                 }
             }
             else if (rectScrollbar.value >= 0.215f && rectScrollbar.value < 0.24f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.225f, 0.1f);
                 trailNameText.text = "Forrest";
-                i = 9;
-                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                selectedTrail = 9;
+                if (PlayerPrefs.GetInt("TrailNumber" + selectedTrail) == 1)
                 {
-                    PlayerPrefs.SetInt(playerPrefName, i);
+                    PlayerPrefs.SetInt(playerPrefName, selectedTrail);
                 }
             }
             else if (rectScrollbar.value >= 0.24f && rectScrollbar.value < 0.265f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.25f, 0.1f);
                 trailNameText.text = "Turquoise";
-                i = 10;
-                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                selectedTrail = 10;
+                if (PlayerPrefs.GetInt("TrailNumber" + selectedTrail) == 1)
                 {
-                    PlayerPrefs.SetInt(playerPrefName, i);
+                    PlayerPrefs.SetInt(playerPrefName, selectedTrail);
                 }
             }
             else if (rectScrollbar.value >= 0.265f && rectScrollbar.value < 0.29f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.275f, 0.1f);
                 trailNameText.text = "Lush";
-                i = 11;
-                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                selectedTrail = 11;
+                if (PlayerPrefs.GetInt("TrailNumber" + selectedTrail) == 1)
                 {
-                    PlayerPrefs.SetInt(playerPrefName, i);
+                    PlayerPrefs.SetInt(playerPrefName, selectedTrail);
                 }
             }
             else if (rectScrollbar.value >= 0.29f && rectScrollbar.value < 0.315f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.3f, 0.1f);
                 trailNameText.text = "Wiretap";
-                i = 12;
-                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                selectedTrail = 12;
+                if (PlayerPrefs.GetInt("TrailNumber" + selectedTrail) == 1)
                 {
-                    PlayerPrefs.SetInt(playerPrefName, i);
+                    PlayerPrefs.SetInt(playerPrefName, selectedTrail);
                 }
             }
             else if (rectScrollbar.value >= 0.315f && rectScrollbar.value < 0.34f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.325f, 0.1f);
                 trailNameText.text = "Multi";
-                i = 13;
-                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                selectedTrail = 13;
+                if (PlayerPrefs.GetInt("TrailNumber" + selectedTrail) == 1)
                 {
-                    PlayerPrefs.SetInt(playerPrefName, i);
+                    PlayerPrefs.SetInt(playerPrefName, selectedTrail);
                 }
             }
             else if (rectScrollbar.value >= 0.34f && rectScrollbar.value < 0.365f)
@@ -226,160 +225,160 @@ public class ScrollRectController : MonoBehaviour
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.35f, 0.1f);
                 // The "\n" splits the name over two lines in the label.
                 trailNameText.text = "Digital \n Water";
-                i = 14;
-                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                selectedTrail = 14;
+                if (PlayerPrefs.GetInt("TrailNumber" + selectedTrail) == 1)
                 {
-                    PlayerPrefs.SetInt(playerPrefName, i);
+                    PlayerPrefs.SetInt(playerPrefName, selectedTrail);
                 }
             }
             else if (rectScrollbar.value >= 0.365f && rectScrollbar.value < 0.39f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.375f, 0.1f);
                 trailNameText.text = "Neon";
-                i = 15;
-                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                selectedTrail = 15;
+                if (PlayerPrefs.GetInt("TrailNumber" + selectedTrail) == 1)
                 {
-                    PlayerPrefs.SetInt(playerPrefName, i);
+                    PlayerPrefs.SetInt(playerPrefName, selectedTrail);
                 }
             }
             else if (rectScrollbar.value >= 0.39f && rectScrollbar.value < 0.415f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.4f, 0.1f);
                 trailNameText.text = "Rainbow";
-                i = 16;
-                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                selectedTrail = 16;
+                if (PlayerPrefs.GetInt("TrailNumber" + selectedTrail) == 1)
                 {
-                    PlayerPrefs.SetInt(playerPrefName, i);
+                    PlayerPrefs.SetInt(playerPrefName, selectedTrail);
                 }
             }
             else if (rectScrollbar.value >= 0.415f && rectScrollbar.value < 0.44f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.425f, 0.1f);
                 trailNameText.text = "Lava";
-                i = 17;
-                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                selectedTrail = 17;
+                if (PlayerPrefs.GetInt("TrailNumber" + selectedTrail) == 1)
                 {
-                    PlayerPrefs.SetInt(playerPrefName, i);
+                    PlayerPrefs.SetInt(playerPrefName, selectedTrail);
                 }
             }
             else if (rectScrollbar.value >= 0.44f && rectScrollbar.value < 0.465f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.45f, 0.1f);
                 trailNameText.text = "Orca";
-                i = 18;
-                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                selectedTrail = 18;
+                if (PlayerPrefs.GetInt("TrailNumber" + selectedTrail) == 1)
                 {
-                    PlayerPrefs.SetInt(playerPrefName, i);
+                    PlayerPrefs.SetInt(playerPrefName, selectedTrail);
                 }
             }
             else if (rectScrollbar.value >= 0.465f && rectScrollbar.value < 0.49f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.475f, 0.1f);
                 trailNameText.text = "Jungle";
-                i = 19;
-                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                selectedTrail = 19;
+                if (PlayerPrefs.GetInt("TrailNumber" + selectedTrail) == 1)
                 {
-                    PlayerPrefs.SetInt(playerPrefName, i);
+                    PlayerPrefs.SetInt(playerPrefName, selectedTrail);
                 }
             }
             else if (rectScrollbar.value >= 0.49f && rectScrollbar.value < 0.515f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.5f, 0.1f);
                 trailNameText.text = "Oxygen";
-                i = 20;
-                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                selectedTrail = 20;
+                if (PlayerPrefs.GetInt("TrailNumber" + selectedTrail) == 1)
                 {
-                    PlayerPrefs.SetInt(playerPrefName, i);
+                    PlayerPrefs.SetInt(playerPrefName, selectedTrail);
                 }
             }
             else if (rectScrollbar.value >= 0.515f && rectScrollbar.value < 0.54f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.525f, 0.1f);
                 trailNameText.text = "Sublime \n Vivid";
-                i = 21;
-                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                selectedTrail = 21;
+                if (PlayerPrefs.GetInt("TrailNumber" + selectedTrail) == 1)
                 {
-                    PlayerPrefs.SetInt(playerPrefName, i);
+                    PlayerPrefs.SetInt(playerPrefName, selectedTrail);
                 }
             }
             else if (rectScrollbar.value >= 0.54f && rectScrollbar.value < 0.565f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.55f, 0.1f);
                 trailNameText.text = "Glitch";
-                i = 22;
-                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                selectedTrail = 22;
+                if (PlayerPrefs.GetInt("TrailNumber" + selectedTrail) == 1)
                 {
-                    PlayerPrefs.SetInt(playerPrefName, i);
+                    PlayerPrefs.SetInt(playerPrefName, selectedTrail);
                 }
             }
             else if (rectScrollbar.value >= 0.565f && rectScrollbar.value < 0.59f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.575f, 0.1f);
                 trailNameText.text = "Heart";
-                i = 23;
-                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                selectedTrail = 23;
+                if (PlayerPrefs.GetInt("TrailNumber" + selectedTrail) == 1)
                 {
-                    PlayerPrefs.SetInt(playerPrefName, i);
+                    PlayerPrefs.SetInt(playerPrefName, selectedTrail);
                 }
             }
             else if (rectScrollbar.value >= 0.59f && rectScrollbar.value < 0.615f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.6f, 0.1f);
                 trailNameText.text = "Smileys";
-                i = 24;
-                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                selectedTrail = 24;
+                if (PlayerPrefs.GetInt("TrailNumber" + selectedTrail) == 1)
                 {
-                    PlayerPrefs.SetInt(playerPrefName, i);
+                    PlayerPrefs.SetInt(playerPrefName, selectedTrail);
                 }
             }
             else if (rectScrollbar.value >= 0.615f && rectScrollbar.value < 0.64f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.625f, 0.1f);
                 trailNameText.text = "Thumbs \n Up";
-                i = 25;
-                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                selectedTrail = 25;
+                if (PlayerPrefs.GetInt("TrailNumber" + selectedTrail) == 1)
                 {
-                    PlayerPrefs.SetInt(playerPrefName, i);
+                    PlayerPrefs.SetInt(playerPrefName, selectedTrail);
                 }
             }
             else if (rectScrollbar.value >= 0.64f && rectScrollbar.value < 0.665f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.65f, 0.1f);
                 trailNameText.text = "Stellar";
-                i = 26;
-                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                selectedTrail = 26;
+                if (PlayerPrefs.GetInt("TrailNumber" + selectedTrail) == 1)
                 {
-                    PlayerPrefs.SetInt(playerPrefName, i);
+                    PlayerPrefs.SetInt(playerPrefName, selectedTrail);
                 }
             }
             else if (rectScrollbar.value >= 0.665f && rectScrollbar.value < 0.69f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.675f, 0.1f);
                 trailNameText.text = "Lady Bird";
-                i = 27;
-                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                selectedTrail = 27;
+                if (PlayerPrefs.GetInt("TrailNumber" + selectedTrail) == 1)
                 {
-                    PlayerPrefs.SetInt(playerPrefName, i);
+                    PlayerPrefs.SetInt(playerPrefName, selectedTrail);
                 }
             }
             else if (rectScrollbar.value >= 0.69f && rectScrollbar.value < 0.715f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.7f, 0.1f);
                 trailNameText.text = "Helix";
-                i = 28;
-                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                selectedTrail = 28;
+                if (PlayerPrefs.GetInt("TrailNumber" + selectedTrail) == 1)
                 {
-                    PlayerPrefs.SetInt(playerPrefName, i);
+                    PlayerPrefs.SetInt(playerPrefName, selectedTrail);
                 }
             }
             else if (rectScrollbar.value >= 0.715f && rectScrollbar.value < 0.74f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.725f, 0.1f);
                 trailNameText.text = "Hidden \n Leaf";
-                i = 29;
-                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                selectedTrail = 29;
+                if (PlayerPrefs.GetInt("TrailNumber" + selectedTrail) == 1)
                 {
-                    PlayerPrefs.SetInt(playerPrefName, i);
+                    PlayerPrefs.SetInt(playerPrefName, selectedTrail);
                 }
             }
 
@@ -387,20 +386,20 @@ public class ScrollRectController : MonoBehaviour
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.75f, 0.1f);
                 trailNameText.text = "Confetti";
-                i = 30;
-                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                selectedTrail = 30;
+                if (PlayerPrefs.GetInt("TrailNumber" + selectedTrail) == 1)
                 {
-                    PlayerPrefs.SetInt(playerPrefName, i);
+                    PlayerPrefs.SetInt(playerPrefName, selectedTrail);
                 }
             }
             else if (rectScrollbar.value >= 0.765f && rectScrollbar.value < 0.79f)
             {
                 rectScrollbar.value = Mathf.Lerp(rectScrollbar.value, 0.775f, 0.1f);
                 trailNameText.text = "Thunder \n Bolt";
-                i = 31;
-                if (PlayerPrefs.GetInt("TrailNumber" + i) == 1)
+                selectedTrail = 31;
+                if (PlayerPrefs.GetInt("TrailNumber" + selectedTrail) == 1)
                 {
-                    PlayerPrefs.SetInt(playerPrefName, i);
+                    PlayerPrefs.SetInt(playerPrefName, selectedTrail);
                 }
             }
             else if (rectScrollbar.value >= 0.79f)
@@ -412,16 +411,16 @@ public class ScrollRectController : MonoBehaviour
         }
         // All thumbnails except the selected one ease toward 0.8 scale, and the selected one eases
         // toward full size. The thumbnail array needs at least 32 entries.
-        for(int j = 0; j < i ; j++)
+        for(int j = 0; j < selectedTrail ; j++)
         {
             // Thumbnails before the selected index shrink.
             thumbnail[j].transform.localScale = Vector3.Lerp(thumbnail[j].transform.localScale, new Vector3(0.8f, 0.8f, 0.8f), 0.1f);
         }
         // The selected thumbnail grows back toward a scale of 1.
-        thumbnail[i].transform.localScale = Vector3.Lerp(thumbnail[i].transform.localScale, new Vector3(1, 1, 1), 0.1f);
+        thumbnail[selectedTrail].transform.localScale = Vector3.Lerp(thumbnail[selectedTrail].transform.localScale, new Vector3(1, 1, 1), 0.1f);
         // Thumbnails after the selected index up to 31 shrink. Any array entries beyond index 31
         // are never scaled.
-        for (int j = i + 1; j < 32; j++)
+        for (int j = selectedTrail + 1; j < 32; j++)
         {
             thumbnail[j].transform.localScale = Vector3.Lerp(thumbnail[j].transform.localScale, new Vector3(0.8f, 0.8f, 0.8f), 0.1f);
         }
