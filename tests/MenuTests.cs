@@ -138,7 +138,7 @@ public class MenuTests : Play
         Assert.Equal(2, PlayerPrefs.GetInt("ThirdTrailSelected"));
         Assert.True(Find<Animator>("ThirdTrailSelected.animators[3]").GetBool("AlreadyUnlocked"));
 
-        // Released at 0.0396, between the old bounds 0.039 and 0.04, it still snaps into Smog.
+        // Released at 0.0396, just under Fire's band at 0.04, it snaps into Smog.
         Assert.Contains("FirstTrailSelected.trailNameText=Smog", Act("drag FirstTrailSelected 0.99 16", "frames 30"));
         Assert.Equal(1, PlayerPrefs.GetInt("FirstTrailSelected"));
     }
